@@ -22,7 +22,7 @@ public class PhyshicsMovement : MonoBehaviour {
 	void Update () {
 		//>>Forward acceleration		
 		if(Singleton<GameManager>.Instance.accelerating){
-			myRigidBody.AddForce(speed * Vector3.forward);
+			myRigidBody.AddForce(speed * Time.deltaTime * Vector3.forward, ForceMode.Impulse);
 		}
 
 		//>>lateral movement

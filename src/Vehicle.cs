@@ -92,7 +92,7 @@ public class Vehicle : MonoBehaviour
 
 			th.Crash(this.rigidbody, (lastVel + sinoid * dir));
 			// Pushes the player back in proportion to how head on the hit was.
-			this.rigidbody.AddForce(dir * -Mathf.Clamp01(-Vector3.Dot(this.transform.forward, other.transform.forward)), ForceMode.Impulse );
+			this.rigidbody.AddForce(dir * Mathf.Clamp01(-Vector3.Dot(this.transform.forward, other.transform.forward)), ForceMode.Impulse );
 		}
 
 		// Obstacle crash sound only plays at 10 or more speed.

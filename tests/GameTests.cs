@@ -123,6 +123,7 @@ public class GameTests
 		Assert.True(!crasher.rigidbody.isKinematic && crasher.rigidbody.useGravity);
 		Assert.Equal(10, crasher.rigidbody.velocity.y, 3);
 		Assert.NotEqual(Vector3.zero, crasher.rigidbody.angularVelocity);
+		Assert.Equal(25, vehicle.rigidbody.velocity.z, 3);
 	}
 
 	[Fact]
