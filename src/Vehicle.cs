@@ -62,35 +62,35 @@ public class Vehicle : MonoBehaviour
 		} 
 
 		// The collider can sit on a child, so both components are also looked up on the parent.
-		CarCrasher th = other.gameObject.GetComponent<CarCrasher>();
-		PathFollowerBridge ff = other.gameObject.GetComponent<PathFollowerBridge>();
-		if(th == null && other.transform.parent != null)
+		CarCrasher crasher = other.gameObject.GetComponent<CarCrasher>();
+		PathFollowerBridge pathFollower = other.gameObject.GetComponent<PathFollowerBridge>();
+		if(crasher == null && other.transform.parent != null)
 		{
-			th = other.transform.parent.gameObject.GetComponent<CarCrasher>();
+			crasher = other.transform.parent.gameObject.GetComponent<CarCrasher>();
 		}
 
-		if(ff == null && other.transform.parent != null)
+		if(pathFollower == null && other.transform.parent != null)
 		{
-			ff = other.transform.parent.gameObject.GetComponent<PathFollowerBridge>();
+			pathFollower = other.transform.parent.gameObject.GetComponent<PathFollowerBridge>();
 		}
 
-		if(th != null && !th.crashed)
+		if(crasher != null && !crasher.crashed)
 		{
 			Vector3 dir = Vector3.zero;
-			if(ff != null)
+			if(pathFollower != null)
 			{
-				dir = other.transform.forward * ff.speed;
+				dir = other.transform.forward * pathFollower.speed;
 			}
 
 			float sinoid = 0f;
-			if(ff != null)
+			if(pathFollower != null)
 			{
 				// Zero when facing each other head on, one when at right angles or same direction;
 				// scales how much of the target's own speed joins the impact.
 				sinoid = 1f - Mathf.Clamp01(-Vector3.Dot(this.transform.forward, other.transform.forward));
 			}
 
-			th.Crash(this.rigidbody, (lastVel + sinoid * dir));
+			crasher.Crash(this.rigidbody, (lastVel + sinoid * dir));
 			// Pushes the player back in proportion to how head on the hit was.
 			this.rigidbody.AddForce(dir * Mathf.Clamp01(-Vector3.Dot(this.transform.forward, other.transform.forward)), ForceMode.Impulse );
 		}
