@@ -10,7 +10,7 @@ public class Vehicle : MonoBehaviour
 	const float MAX_HEALTH = 3f;
 	const float DAMAGE_PER_HIT = 1f;
 
-	private float currentHealth = 3f;
+	private float currentHealth = MAX_HEALTH;
 	private float speed;
 
 	//Variables for camera target and transform
@@ -37,7 +37,7 @@ public class Vehicle : MonoBehaviour
 	// Use this for initialization
 	void Start () 
 	{
-		currentHealth = 3f;
+		currentHealth = MAX_HEALTH;
 		playerVehicle = GetComponent<PlayerVehicle>();
 	}
 	
