@@ -62,7 +62,7 @@ public class GoalArea : MonoBehaviour {
 			float dist = Vector3.Distance(this.transform.position, nextGoal.transform.position);
 			for(int i=0;i < 10; i++)
 			{
-				Debug.DrawRay(this.transform.position + dir * (dist/10f) * i, dir * (dist/10f), Color.Lerp(Color.red, Color.green, (float)i/9f));
+				Debug.DrawRay(this.transform.position + dir * (dist/10f) * i, dir * (dist/10f), Color.Lerp(Color.red, Color.green, i/9f));
 			}
 		}
 	}
